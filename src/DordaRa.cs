@@ -337,6 +337,84 @@ public class mailboxConfigurationDist_listDL_memberCollection : System.Collectio
 [System.Diagnostics.DebuggerStepThroughAttribute()]
 [System.ComponentModel.DesignerCategoryAttribute("code")]
 [System.Xml.Serialization.XmlTypeAttribute(AnonymousType = true)]
+public class mailboxConfigurationDist_list
+{
+
+    private mailboxConfigurationDist_listDL_memberCollection dl_memberField = new mailboxConfigurationDist_listDL_memberCollection();
+
+    private string idField;
+
+    [System.Xml.Serialization.XmlElementAttribute("dl_member")]
+    public mailboxConfigurationDist_listDL_memberCollection dl_member
+    {
+        get
+        {
+            return this.dl_memberField;
+        }
+        set
+        {
+            this.dl_memberField = value;
+        }
+    }
+
+    [System.Xml.Serialization.XmlAttributeAttribute()]
+    public string id
+    {
+        get
+        {
+            return this.idField;
+        }
+        set
+        {
+            this.idField = value;
+        }
+    }
+}
+
+[System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "2.0.50727.3038")]
+[System.SerializableAttribute()]
+[System.Diagnostics.DebuggerStepThroughAttribute()]
+[System.ComponentModel.DesignerCategoryAttribute("code")]
+[System.Xml.Serialization.XmlTypeAttribute(AnonymousType = true)]
+public class mailboxConfigurationDist_listDl_member
+{
+
+    private string typeField;
+
+    private string valueField;
+
+    [System.Xml.Serialization.XmlAttributeAttribute()]
+    public string type
+    {
+        get
+        {
+            return this.typeField;
+        }
+        set
+        {
+            this.typeField = value;
+        }
+    }
+
+    [System.Xml.Serialization.XmlTextAttribute()]
+    public string Value
+    {
+        get
+        {
+            return this.valueField;
+        }
+        set
+        {
+            this.valueField = value;
+        }
+    }
+}
+
+[System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "2.0.50727.3038")]
+[System.SerializableAttribute()]
+[System.Diagnostics.DebuggerStepThroughAttribute()]
+[System.ComponentModel.DesignerCategoryAttribute("code")]
+[System.Xml.Serialization.XmlTypeAttribute(AnonymousType = true)]
 public class mailboxSpeech
 {
 

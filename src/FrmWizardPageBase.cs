@@ -324,7 +324,7 @@ namespace DordaRa
             // pictureCalranexLogo
             // 
             this.pictureCalranexLogo.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-            this.pictureCalranexLogo.Image = global::DordaRa.Properties.Resources.Calranex_Logo;
+            this.pictureCalranexLogo.Image = global::DordaRa.Properties.Resources.Cisco_Logo;
             this.pictureCalranexLogo.Location = new System.Drawing.Point(653, 0);
             this.pictureCalranexLogo.Name = "pictureCalranexLogo";
             this.pictureCalranexLogo.Size = new System.Drawing.Size(92, 52);

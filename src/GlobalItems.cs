@@ -5,8 +5,8 @@ using System.Diagnostics;
 using System.IO;
 using System.Windows.Forms;
 
-using Calranex.Unity.Connection;
-using Calranex.Utility;
+using Cisco.Unity.Connection;
+using Cisco.Utility;
 
 // ReSharper disable once CheckNamespace
 namespace DordaRa

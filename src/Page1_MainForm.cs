@@ -73,7 +73,7 @@ namespace DordaRa
             if (File.Exists(Directory.GetParent(Application.ExecutablePath) + @"\\GenericXSD.xsd") == false)
             {
                 // Show error message and attempt to exit normally.
-                Calranex.Utility.Logger.Log(@"(error) Could not find the GenericXSD.xsd file in the tool's installation folder - try reinstalling.", true, true, false, false, true, false, false);
+                Cisco.Utility.Logger.Log(@"(error) Could not find the GenericXSD.xsd file in the tool's installation folder - try reinstalling.", true, true, false, false, true, false, false);
                 GlobalItems.FinalExit(false, null);
             }
 
@@ -215,7 +215,7 @@ namespace DordaRa
             PictureBox1.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left;
             PictureBox1.BackColor = Color.White;
             PictureBox1.BackgroundImageLayout = ImageLayout.None;
-            PictureBox1.Image = DordaRa.Properties.Resources.CalranexMain;
+            PictureBox1.Image = DordaRa.Properties.Resources.CiscoMain;
             PictureBox1.Location = new Point(-1, 52);
             PictureBox1.Name = "PictureBox1";
             PictureBox1.Padding = new Padding(20, 0, 0, 0);

@@ -6,7 +6,7 @@ using System.Reflection;
 using System.Resources;
 using System.Windows.Forms;
 using System.Drawing;
-using Calranex.Utility;
+using Cisco.Utility;
 using System.Threading.Tasks;
 using System.Xml.Linq;
 

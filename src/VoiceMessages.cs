@@ -10,7 +10,6 @@ using System.Threading;
 using System.Windows.Forms;
 using Cisco.Utility;
 using Cisco.Unity.Connection;
-using Cisco.Unity.Connection.Object;
 using Chilkat;
 
 namespace DordaRa
