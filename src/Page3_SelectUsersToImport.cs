@@ -270,12 +270,13 @@ namespace DordaRa
                     oColumn.SetOrdinal(0);
                 }
                 DataValidation();
-                if (this.InvokeRequired)
                 {
                     // The worker task does not own the grid or labels, so binding and label
-                    // updates are marshalled to the UI thread. When loadDataFromXMLFiles runs from
-                    // the task started in Reload, InvokeRequired is true, so this block runs.
-                    this.Invoke((MethodInvoker)delegate
+                    // updates are posted to the UI thread, which runs them while Reload pumps
+                    // messages, and EndInvoke waits for them. Under Mono, Load runs before the
+                    // form records its thread, so InvokeRequired is false here and Invoke would
+                    // run the block on this worker thread.
+                    this.EndInvoke(this.BeginInvoke((MethodInvoker)delegate
                     {
                         dtUersFromXMLFiles.DefaultView.Sort = "Alias ASC";
                         dataGridUsersFromXMLFiles.DataSource = dtUersFromXMLFiles.DefaultView.Table;
@@ -292,7 +293,7 @@ namespace DordaRa
                             labelmessage.Visible = false;
                             pictureBox1.Visible = false;
                         }
-                    });
+                    }));
                 }
             }
             catch (Exception oException)

@@ -68,20 +68,21 @@ namespace Cisco.Utility
         /// <param name="pText">the line</param>
         /// <param name="pAddTimeStamp">start the line with the time</param>
         /// <param name="pEchoToControl">show the line in the attached box</param>
-        /// <param name="pWriteToConsole">also write the line to standard output</param>
+        /// <param name="pHeaderLine">a line of the log's header, written to standard output too and not
+        /// counted as an error or warning</param>
         /// <param name="pDebugOnly">write the line only while a debugger is attached</param>
         /// <param name="pShowMessageBox">also show the line in a message box</param>
-        /// <param name="pSkipCounts">leave the error and warning counts as they are</param>
+        /// <param name="pFlush">unused: every line is flushed to the file as it is written</param>
         /// <param name="pSkipFile">leave the line out of the log file</param>
-        public static void Log(string pText, bool pAddTimeStamp = true, bool pEchoToControl = true, bool pWriteToConsole = false,
-            bool pDebugOnly = false, bool pShowMessageBox = false, bool pSkipCounts = false, bool pSkipFile = false)
+        public static void Log(string pText, bool pAddTimeStamp = true, bool pEchoToControl = true, bool pHeaderLine = false,
+            bool pDebugOnly = false, bool pShowMessageBox = false, bool pFlush = false, bool pSkipFile = false)
         {
             if (pDebugOnly && !Debugger.IsAttached)
                 return;
             string strLine = pAddTimeStamp ? DateTime.Now.ToString("HH:mm:ss.fff") + " " + pText : pText;
             lock (LogLock)
             {
-                if (!pSkipCounts)
+                if (!pHeaderLine)
                 {
                     if (pText.IndexOf("(error)", StringComparison.OrdinalIgnoreCase) >= 0)
                         ErrorCount++;
@@ -91,7 +92,7 @@ namespace Cisco.Utility
                 if (_logFile != null && !pSkipFile)
                     _logFile.WriteLine(strLine);
             }
-            if (pWriteToConsole)
+            if (pHeaderLine)
                 Console.WriteLine(strLine);
             if (pEchoToControl)
                 EchoToControl(strLine);

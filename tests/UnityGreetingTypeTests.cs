@@ -1,0 +1,18 @@
+using Xunit;
+
+namespace DordaRa.Tests
+{
+    public class UnityGreetingTypeTests
+    {
+        [Theory]
+        [InlineData("Standard", true)]
+        [InlineData("off hours", true)]
+        [InlineData("OffHours", true)]
+        [InlineData("BUSY", true)]
+        [InlineData("Weekend", false)]
+        public void IsValidGreetingAcceptsTheServerGreetingNames(string pGreeting, bool pValid)
+        {
+            Assert.Equal(pValid, UnityGreetingType.IsValidGreeting(pGreeting));
+        }
+    }
+}
