@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 
@@ -71,6 +72,7 @@ namespace DordaRa.Tests.Support
                     if (oButton == null)
                         return;
                     oTitles.Add(oDialog.Text);
+                    FillFolderBrowser(oDialog);
                     oButton.PerformClick();
                 };
                 oTimer.Start();
@@ -78,6 +80,20 @@ namespace DordaRa.Tests.Support
                 finally { oTimer.Dispose(); }
             });
             return oTitles.ToArray();
+        }
+
+        /// <summary>The folder that a folder browser dialog answered by RunAnswering picks.</summary>
+        public static string FolderToPick;
+
+        /// <summary>
+        /// Picks FolderToPick in Mono's folder browser, as a user picking it in the tree does.
+        /// </summary>
+        private static void FillFolderBrowser(Form pDialog)
+        {
+            FieldInfo oOwner = pDialog.GetType().GetField("owner", BindingFlags.Instance | BindingFlags.NonPublic);
+            var oBrowser = oOwner == null ? null : oOwner.GetValue(pDialog) as FolderBrowserDialog;
+            if (oBrowser != null)
+                typeof(FolderBrowserDialog).GetField("selectedPath", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(oBrowser, FolderToPick);
         }
 
         private static System.Collections.Generic.IEnumerable<Button> Buttons(Control pParent)

@@ -26,12 +26,13 @@ namespace DordaRa.Tests.Support
         }
 
         /// <summary>
-        /// Page 1's Browse, with the folder dialog opening on pFolder (the remembered folder) and
-        /// answered OK. Returns the titles of the dialogs answered.
+        /// Page 1's Browse, picking pFolder in the folder dialog. Returns the titles of the dialogs
+        /// answered.
         /// </summary>
         public static string[] Browse(string pFolder, params string[] pFurtherAnswers)
         {
-            Properties.Settings.Default.LastSelectedXMLRootFolderLocation = pFolder;
+            Ui.FolderToPick = pFolder;
+            Ui.Run(() => ShowOnly(Page1_MainForm.Default));
             return Ui.RunAnswering(() => Click(Page1_MainForm.Default, "buttonBrowseForBackupFile"),
                 new[] { "OK" }.Concat(pFurtherAnswers).ToArray());
         }
@@ -81,6 +82,17 @@ namespace DordaRa.Tests.Support
                 Page4_ChooseTemplates.Default.buttonNext.PerformClick();
             });
             return Page5_ConflictResolutionSubscriber.Default;
+        }
+
+        /// <summary>Shows the page and hides the other wizard pages, as if the user were on it.</summary>
+        public static void ShowOnly(Form pPage)
+        {
+            foreach (Form oForm in Application.OpenForms.Cast<Form>().ToList())
+            {
+                if (oForm is FrmWizardPageBase && oForm != pPage)
+                    oForm.Hide();
+            }
+            pPage.Show();
         }
 
         public static void Click(Form pForm, string pButtonName)
