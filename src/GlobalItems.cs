@@ -79,6 +79,20 @@ namespace DordaRa
         }
 
         /// <summary>
+        /// Opens a document (the help page, a log file) with the desktop's default program.
+        /// Mono's shell execute tries to run the file itself as a program, so on Unix the
+        /// desktop's xdg-open is asked instead, with the Windows separators the paths are built
+        /// with turned into '/'.
+        /// </summary>
+        internal static void OpenDocument(string pPath)
+        {
+            if (Environment.OSVersion.Platform == PlatformID.Unix)
+                Process.Start("xdg-open", "\"" + pPath.Replace('\\', '/') + "\"");
+            else
+                Process.Start(pPath);
+        }
+
+        /// <summary>
         /// Opens the help file
         /// </summary>   
         internal static void OpenHelpFile()
@@ -94,7 +108,7 @@ namespace DordaRa
                 {
                     // Opens the page with the shell's default handler for .htm files, usually the
                     // web browser.
-                    Process.Start(helpFilePath);
+                    OpenDocument(helpFilePath);
                 }
                 catch (FileNotFoundException)
                 {

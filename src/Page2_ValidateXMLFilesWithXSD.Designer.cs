@@ -528,7 +528,7 @@ namespace DordaRa
                 {
                     if (MessageBox.Show(string.Format("Validation procces encountered {0} error(s) and {1} warning(s).Press 'yes' to view the log file now.", Logger.ErrorCount, Logger.WarningCount), "Validation Completed", System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Question) == System.Windows.Forms.DialogResult.Yes)
                     {
-                        Process.Start(logFileName);
+                        GlobalItems.OpenDocument(logFileName);
                     }
                     // enable Next button
                     buttonNext.Enabled = true;

@@ -169,7 +169,7 @@ namespace DordaRa
 
             if (MessageBox.Show(string.Format("Migration Utility encountered {0} error(s) and {1} warning(s).  Press 'yes' to view the log file now", Cisco.Utility.Logger.ErrorCount, Cisco.Utility.Logger.WarningCount), "Migration Complete", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
             {
-                System.Diagnostics.Process.Start(logFileName);
+                GlobalItems.OpenDocument(logFileName);
             }
 
             // update the UI state
@@ -1747,7 +1747,7 @@ namespace DordaRa
 
             if (MessageBox.Show(string.Format(message + " {0} error(s) and {1} warning(s) encountered.  View log file now?", Cisco.Utility.Logger.ErrorCount, Cisco.Utility.Logger.WarningCount), message, MessageBoxButtons.YesNo) == DialogResult.Yes)
             {
-                System.Diagnostics.Process.Start(logFileName);
+                GlobalItems.OpenDocument(logFileName);
             }
 
             return true;

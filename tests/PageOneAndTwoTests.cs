@@ -49,13 +49,14 @@ namespace DordaRa.Tests
             Ui.Run(() => Page1_MainForm.Default.buttonNext.PerformClick());
             var oPage2 = Page2_ValidateXMLFilesWithXSD.Default;
 
-            Assert.Equal(new[] { "Validation Completed" }, Wizard.Validate(false, "No"));
+            string strOpened = Shell.Opened(() => Assert.Equal(new[] { "Validation Completed" }, Wizard.Validate(false, "Yes")));
 
             Assert.Equal("Total Count: 6", Ui.Get(() => Ui.Find<Label>(oPage2, "LabelValidatedFiles").Text));
             Assert.Equal("Total Count: 1", Ui.Get(() => Ui.Find<Label>(oPage2, "LabelInvalidatedFiles").Text));
             Assert.EndsWith("broken.xml", oPage2.dtInvalidatedXMLFile.Rows[0][0].ToString());
             string strReport = Cisco.Utility.Logger.CurrentLogFileName;
             Assert.StartsWith("ValidationReport_", Path.GetFileName(strReport));
+            Assert.Equal(strReport, strOpened);
             Assert.Contains("(error) The element 'configuration' has incomplete content", File.ReadAllText(strReport));
             Assert.Equal(1, Cisco.Utility.Logger.ErrorCount);
             Assert.True(Ui.Get(() => oPage2.buttonNext.Enabled));

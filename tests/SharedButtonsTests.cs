@@ -1,0 +1,29 @@
+using System.IO;
+using DordaRa.Tests.Support;
+using Xunit;
+
+namespace DordaRa.Tests
+{
+    public class SharedButtonsTests
+    {
+        [Fact]
+        public void PrevAndNextMoveBetweenPagesHelpOpensTheHelpPageAndExitAnsweredNoStays()
+        {
+            Ui.Run(Wizard.LogIn);
+            Wizard.Browse(StandIn.ImportFolder);
+            var oPage1 = Page1_MainForm.Default;
+            var oPage2 = Page2_ValidateXMLFilesWithXSD.Default;
+
+            Ui.Run(() => oPage1.buttonNext.PerformClick());
+            Assert.True(Ui.Get(() => oPage2.Visible && !oPage1.Visible));
+            Ui.Run(() => oPage2.buttonPrevious.PerformClick());
+            Assert.True(Ui.Get(() => oPage1.Visible && !oPage2.Visible));
+
+            string strOpened = Shell.Opened(() => Ui.Run(() => oPage1.buttonHelp.PerformClick()));
+            Assert.Equal(Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "Help", "DordaRa.htm"), strOpened);
+
+            Assert.Equal(new[] { "Exit application?" }, Ui.RunAnswering(() => oPage1.buttonExit.PerformClick(), "No"));
+            Assert.True(Ui.Get(() => oPage1.Visible));
+        }
+    }
+}
