@@ -72,6 +72,7 @@ namespace DordaRa.Tests.Support
                     if (oButton == null)
                         return;
                     oTitles.Add(oDialog.Text);
+                    Console.WriteLine("answering \"" + oDialog.Text + "\" with " + pAnswers[oTitles.Count - 1]);
                     FillFolderBrowser(oDialog);
                     oButton.PerformClick();
                 };
