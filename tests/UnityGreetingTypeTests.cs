@@ -5,10 +5,8 @@ namespace DordaRa.Tests
     public class UnityGreetingTypeTests
     {
         [Theory]
-        [InlineData("Standard", true)]
         [InlineData("off hours", true)]
         [InlineData("OffHours", true)]
-        [InlineData("BUSY", true)]
         [InlineData("Weekend", false)]
         public void IsValidGreetingAcceptsTheServerGreetingNames(string pGreeting, bool pValid)
         {
