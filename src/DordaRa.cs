@@ -626,6 +626,15 @@ public class mailboxSpeechMessagesMain_messageCollection : System.Collections.Co
         List.Add(oMain_message);
     }
 
+    // The XML serializer reads the collection's items through this indexer.
+    public mailboxSpeechMessagesMain_message this[int index]
+    {
+        get
+        {
+            return (mailboxSpeechMessagesMain_message)List[index];
+        }
+    }
+
     public mailboxSpeechMessagesMain_message GetMainMessageDetials(int index)
     {
         try
@@ -738,6 +747,15 @@ public class mailboxSpeechMessagesMain_messageSiblingsSiblingCollection : System
     public void Add(mailboxSpeechMessagesMain_messageSiblingsSibling oSiblingmessage)
     {
         List.Add(oSiblingmessage);
+    }
+
+    // The XML serializer reads the collection's items through this indexer.
+    public mailboxSpeechMessagesMain_messageSiblingsSibling this[int index]
+    {
+        get
+        {
+            return (mailboxSpeechMessagesMain_messageSiblingsSibling)List[index];
+        }
     }
 
     // Call custom IComparer.

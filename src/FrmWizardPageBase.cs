@@ -175,7 +175,9 @@ namespace DordaRa
 
             _baseRectangle.Width = Width - 1;
             _baseRectangle.Height = Height - 1;
-            // Each resize creates a new brush and the previous one is not disposed.
+            // Each resize creates a new brush; the previous one is disposed.
+            if (_gradientBrush != null)
+                _gradientBrush.Dispose();
             _gradientBrush = new LinearGradientBrush(_baseRectangle, Color.DodgerBlue, Color.White, LinearGradientMode.Horizontal);
 
         }
@@ -202,6 +204,10 @@ namespace DordaRa
                 if (disposing && components != null)
                 {
                     components.Dispose();
+                }
+                if (disposing && _gradientBrush != null)
+                {
+                    _gradientBrush.Dispose();
                 }
             }
             finally

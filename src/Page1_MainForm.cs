@@ -113,9 +113,20 @@ namespace DordaRa
             if (!string.IsNullOrEmpty(textXMLRootFolder.Text))
             {
                 // The search includes every subfolder, so files at any depth below the root are
-                // collected.
-                GlobalItems.oXmlFiles = Directory.GetFiles(textXMLRootFolder.Text, @"*.xml", SearchOption.AllDirectories);
-                GlobalItems.oWaxFiles = Directory.GetFiles(textXMLRootFolder.Text, @"*.wav", SearchOption.AllDirectories);
+                // collected. A subfolder that can't be read stops the search, and the folder is
+                // refused like one without XML files.
+                try
+                {
+                    GlobalItems.oXmlFiles = Directory.GetFiles(textXMLRootFolder.Text, @"*.xml", SearchOption.AllDirectories);
+                    GlobalItems.oWaxFiles = Directory.GetFiles(textXMLRootFolder.Text, @"*.wav", SearchOption.AllDirectories);
+                }
+                catch (Exception oException) when (oException is UnauthorizedAccessException || oException is IOException)
+                {
+                    MessageBox.Show(oException.Message, @"Invalid folder selection.", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    textXMLRootFolder.Text = string.Empty;
+                    buttonNext.Enabled = false;
+                    return;
+                }
 
                 // if file count is 0 error message
                 if (GlobalItems.oXmlFiles.Length == 0)

@@ -357,11 +357,14 @@ namespace DordaRa
                 SQLQuery = ""
             };
             string mDir = Directory.GetParent(Application.ExecutablePath).ToString().Trim(); 
+            XmlTextReader objXmlReader = null;
+            StreamReader oXSDread = null;
+            XmlReader validator = null;
             try
             { 
-              XmlTextReader objXmlReader = new XmlTextReader(oFile);                                 
+              objXmlReader = new XmlTextReader(oFile);                                 
               objXmlReader.XmlResolver = null;
-              StreamReader oXSDread = new StreamReader(mDir + @"\\GenericXSD.xsd");
+              oXSDread = new StreamReader(mDir + @"\\GenericXSD.xsd");
               //create the schema validator object
               XmlSchema objSchema = new XmlSchema();
               objSchema = XmlSchema.Read(oXSDread, new ValidationEventHandler(_xmlReaderSettings_ValidationEventHandler));
@@ -383,7 +386,7 @@ namespace DordaRa
               settings.ValidationEventHandler += _xmlReaderSettings_ValidationEventHandler;
 
               // create the validator object
-              XmlReader validator = XmlReader.Create(objXmlReader, settings);
+              validator = XmlReader.Create(objXmlReader, settings);
 
               // the read method is required to force the validation
               // to occur.
@@ -397,6 +400,13 @@ namespace DordaRa
                 oResult.ErrorDetails = "(error) " + ex.Message;
                 oResult.Successful = false;
                 return oResult;
+            }
+            finally
+            {
+                // The file and the schema are closed whether or not the file is valid.
+                if (validator != null) validator.Close();
+                if (objXmlReader != null) objXmlReader.Close();
+                if (oXSDread != null) oXSDread.Close();
             }
         }
       
@@ -517,6 +527,7 @@ namespace DordaRa
             int itot = dtValidatedXMLFile.Rows.Count + dtInvalidatedXMLFile.Rows.Count;
             if (dtValidatedXMLFile.Rows.Count == 0 && dtInvalidatedXMLFile.Rows.Count > 0)
             {
+                Logger.StopLogging();
                 MessageBox.Show("No XML file pass validation process. Please select correct XML files.", "Validation Completed", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning);
                 buttonNext.Enabled = false;
             }

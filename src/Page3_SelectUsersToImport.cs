@@ -486,14 +486,15 @@ namespace DordaRa
                     List<XElement> OMessages = oDoc.Descendants("messages").ToList();
                     int iNoSibling = oDoc.Descendants("sibling").Count();
                     mailboxSpeechMessagesMain_messageCollection _oMain_msgCollection = new mailboxSpeechMessagesMain_messageCollection();
-                    mailboxSpeechMessagesMain_messageSiblingsSiblingCollection oSiblingDataCollection = new mailboxSpeechMessagesMain_messageSiblingsSiblingCollection();
-                    // Capacity is a preallocation sized to every sibling in the file. It does not
-                    // limit how many can be added.
-                    oSiblingDataCollection.Capacity = iNoSibling;
 
 
                     foreach (XElement Imessages in OMessages.Descendants("main_message").ToList())
                     {
+                        // Each main message gets a collection of its own siblings.
+                        mailboxSpeechMessagesMain_messageSiblingsSiblingCollection oSiblingDataCollection = new mailboxSpeechMessagesMain_messageSiblingsSiblingCollection();
+                        // Capacity is a preallocation sized to every sibling in the file. It does not
+                        // limit how many can be added.
+                        oSiblingDataCollection.Capacity = iNoSibling;
                         mailboxSpeechMessagesMain_message _oMainMessage = new mailboxSpeechMessagesMain_message();
                         // Ids are parsed as Int16, so a value outside -32768..32767 or a
                         // non-number throws and skips the whole file.

@@ -120,6 +120,7 @@ namespace DordaRa
 
 			//// show the dialog
 			frmSplashScreen.ShowDialog(this);
+			frmSplashScreen.Dispose();
 
 			// switch the grid from the temp table to viewing connection users to see changes
 			if (dtUsersRecords.Rows.Count > 0)

@@ -465,7 +465,7 @@ namespace DordaRa
 
                         // Users are matched to XML records by exact, case-sensitive alias.
                         int userIndex = GlobalItems.oUserData.FindIndex(x => x.configuration.alias.Equals(oAlias));
-                        oUserData = GlobalItems.oUserData[userIndex];
+                        oUserData = userIndex < 0 ? null : GlobalItems.oUserData[userIndex];
 
                         if (oUserData == null)
                         {
@@ -655,7 +655,7 @@ namespace DordaRa
                         UserData oUserData = new UserData();
 
                         int userIndex = GlobalItems.oUserData.FindIndex(x => x.configuration.alias.Equals(oAlias));
-                        oUserData = GlobalItems.oUserData[userIndex];
+                        oUserData = userIndex < 0 ? null : GlobalItems.oUserData[userIndex];
 
                         if (oUserData == null)
                         {
@@ -1427,6 +1427,7 @@ namespace DordaRa
             catch (Exception ex)
             {
                 MessageBox.Show("Error will updating greeting streams.", "Error", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
+                Cisco.Utility.Logger.Log("(error) Error will updating greeting streams. Error: " + ex.Message);
             }
         }
 

@@ -98,7 +98,7 @@ namespace DordaRa
             // Logged on every call, including from Dispose, so the count below records how much
             // work was dropped.
             Logger.Log("Terminating stream processing thread early...");
-            Logger.Log("Streams left to be processed at termination time=" + _streamProcessingQueue.Count);
+            Logger.Log("Streams left to be processed at termination time=" + (_streamProcessingQueue == null ? 0 : _streamProcessingQueue.Count));
             
             //If the Background queue processing task has been initalized, cancel it's exection
             if (StreamProcessingTask != null && _backgroundQueueTaskTokenSource != null)
@@ -117,6 +117,7 @@ namespace DordaRa
                     _streamProcessingQueue.TryTake(out omsg);
                 }
                 _streamProcessingQueue.Dispose();
+                _streamProcessingQueue = null;
             }
         }
 

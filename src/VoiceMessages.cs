@@ -396,7 +396,7 @@ namespace DordaRa
             // never appear; "$$$$" holds no format specifiers and passes through unchanged. The
             // value is used as given, with no time zone conversion. Example: the 5th of March at
             // 14:03:09 becomes "05 Mar yyyy 14:03:09.0000  UT".
-            return (pDate.ToString("dd $$$$ yyyy HH:mm:ss.0000") + "  UT").Replace("$$$$", MonthName);
+            return (pDate.ToString("dd $$$$ yyyy HH:mm:ss.0000", System.Globalization.CultureInfo.InvariantCulture) + "  UT").Replace("$$$$", MonthName);
         }
 
         /// <summary>
@@ -624,6 +624,7 @@ namespace DordaRa
             catch (Exception ex)
             {
                 LastError = "(error) executing wav cat command in ConcatenateWavFilesWithBeeps on VoiceMessages.cs:" + ex;
+                process.Dispose();
                 return false;
             }
 
@@ -631,8 +632,11 @@ namespace DordaRa
             if (!process.WaitForExit(10000))
             {
                 LastError = "(error) wav concatenate process took longer than 10 seconds to complete";
+                process.Kill();
+                process.Dispose();
                 return false;
             }
+            process.Dispose();
             return true;
         }
 

@@ -20,11 +20,11 @@ namespace DordaRa.Tests
         /// Walks to page 6 with the users ticked and the two boxes set. Page 6 is built once per
         /// process by the wizard; forgetting it lets each test start from a new one.
         /// </summary>
-        private static Page6_SubscriberDoImport ToPage6(bool pRestoreMessages, bool pOnlyMessages, params string[] pAliases)
+        private static Page6_SubscriberDoImport ToPage6(string pFolder, bool pRestoreMessages, bool pOnlyMessages, params string[] pAliases)
         {
             StandIn.Reset();
             typeof(Page6_SubscriberDoImport).GetField("_defaultInstance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-            Page5_ConflictResolutionSubscriber oPage5 = Wizard.ToPage5(StandIn.ImportFolder, "Sales User Template", pAliases);
+            Page5_ConflictResolutionSubscriber oPage5 = Wizard.ToPage5(pFolder, "Sales User Template", pAliases);
             Ui.Run(() =>
             {
                 oPage5.buttonNext.PerformClick();
@@ -47,7 +47,7 @@ namespace DordaRa.Tests
         [Fact]
         public void ImportCreatesAndUpdatesUsersAsTheXmlSays()
         {
-            Page6_SubscriberDoImport oPage6 = ToPage6(false, false, "alice", "bob", "jsmith");
+            Page6_SubscriberDoImport oPage6 = ToPage6(StandIn.ImportFolder, false, false, "alice", "bob", "jsmith");
 
             string[] oDialogs = Ui.RunAnswering(() => Wizard.Click(oPage6, "buttonStartImport"), "No");
 
@@ -80,7 +80,7 @@ namespace DordaRa.Tests
         [Fact]
         public void OnlyMessagesLeavesExistingUsersAloneAndTheLicenceCheckRefusesRestore()
         {
-            Page6_SubscriberDoImport oPage6 = ToPage6(true, true, "alice", "jsmith");
+            Page6_SubscriberDoImport oPage6 = ToPage6(StandIn.ImportFolder, true, true, "alice", "jsmith");
 
             Ui.RunAnswering(() => Wizard.Click(oPage6, "buttonStartImport"), "No");
 
@@ -95,9 +95,39 @@ namespace DordaRa.Tests
         }
 
         [Fact]
+        public void UsersWhoseAliasMatchesNoXmlRecordAreSkippedAndTheOthersImported()
+        {
+            // Page 5 trims the aliases, so " ann " and " jsmith " match no XML record exactly.
+            string strFolder = TestData.NewFolder();
+            TestData.Mailbox(strFolder, "1", " ann ", "3001");
+            TestData.Mailbox(strFolder, "2", "ben", "3002");
+            TestData.Mailbox(strFolder, "3", " jsmith ", "1001");
+            TestData.Mailbox(strFolder, "4", "mbrown", "1002");
+            Page6_SubscriberDoImport oPage6 = ToPage6(strFolder, true, true, " ann ", "ben", " jsmith ", "mbrown");
+
+            string[] oDialogs = Ui.RunAnswering(() => Wizard.Click(oPage6, "buttonStartImport"), "No");
+
+            Assert.Equal(new[] { "Migration Complete" }, oDialogs);
+            string strLog = File.ReadAllText(Cisco.Utility.Logger.CurrentLogFileName);
+            Assert.Contains("(error) not able to found user in the list of xml file's users; Alias: ann", strLog);
+            Assert.Equal("F L", User("ben", "firstname, lastname"));
+            Assert.Contains("Restoring voice messages for Existing Subscriber; Alias: mbrown", strLog);
+        }
+
+        [Fact]
+        public void StreamsTerminatedByACancelCanStillBeDisposed()
+        {
+            Ui.Run(Wizard.LogIn);
+            var oStreams = new RecordedStreams(GlobalItems.CurrentConnectionServer);
+
+            oStreams.TerminateProcessingStreamsQueue();
+            oStreams.Dispose();
+        }
+
+        [Fact]
         public void CancelStopsTheImportAtTheNextCheckpoint()
         {
-            Page6_SubscriberDoImport oPage6 = ToPage6(false, false, "alice", "bob");
+            Page6_SubscriberDoImport oPage6 = ToPage6(StandIn.ImportFolder, false, false, "alice", "bob");
 
             string[] oDialogs = Ui.RunAnswering(() =>
             {

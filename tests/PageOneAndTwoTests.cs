@@ -42,6 +42,22 @@ namespace DordaRa.Tests
         }
 
         [Fact]
+        public void FolderWithAnUnreadableSubfolderIsRefusedWithAMessage()
+        {
+            string strFolder = TestData.NewFolder();
+            TestData.Mailbox(strFolder, "1", "ok", "100");
+            Run("chmod", "000 " + Directory.CreateDirectory(Path.Combine(strFolder, "locked")).FullName);
+            Environment.SetEnvironmentVariable("DORDARA_TEST_FOLDER", strFolder);
+
+            // Root reads every folder, so the browse runs in a child test process without that right.
+            string strDir = AppDomain.CurrentDomain.BaseDirectory;
+            string strOutput = Run("setpriv", "--bounding-set -dac_override,-dac_read_search mono " + strDir + "xunit.console.exe " +
+                strDir + "DordaRa.Tests.dll -noappdomain -method DordaRa.Tests.UnreadableFolderChildTests.BrowseShowsTheError");
+
+            Assert.Contains("Total: 1, Errors: 0, Failed: 0", strOutput);
+        }
+
+        [Fact]
         public void ValidationSortsFilesAndWritesTheReportUnlessTurnedOff()
         {
             Ui.Run(Wizard.LogIn);
@@ -50,6 +66,9 @@ namespace DordaRa.Tests
             var oPage2 = Page2_ValidateXMLFilesWithXSD.Default;
 
             string strOpened = Shell.Opened(() => Assert.Equal(new[] { "Validation Completed" }, Wizard.Validate(false, "Yes")));
+            string strOpenFiles = Run("ls", "-l /proc/" + Process.GetCurrentProcess().Id + "/fd");
+            Assert.DoesNotContain(StandIn.ImportFolder, strOpenFiles);
+            Assert.DoesNotContain("GenericXSD.xsd", strOpenFiles);
 
             Assert.Equal("Total Count: 6", Ui.Get(() => Ui.Find<Label>(oPage2, "LabelValidatedFiles").Text));
             Assert.Equal("Total Count: 1", Ui.Get(() => Ui.Find<Label>(oPage2, "LabelInvalidatedFiles").Text));
@@ -116,6 +135,21 @@ namespace DordaRa.Tests
                 oProcess.WaitForExit();
                 return strOutput;
             }
+        }
+    }
+
+    /// <summary>Run only by FolderWithAnUnreadableSubfolderIsRefusedWithAMessage, in a process of its own.</summary>
+    [Trait("Process", "Child")]
+    public class UnreadableFolderChildTests
+    {
+        [Fact]
+        public void BrowseShowsTheError()
+        {
+            string[] oDialogs = Wizard.Browse(Environment.GetEnvironmentVariable("DORDARA_TEST_FOLDER"), "OK");
+
+            Assert.Equal("Invalid folder selection.", oDialogs.Last());
+            Assert.Equal("", Ui.Get(() => Page1_MainForm.Default.textXMLRootFolder.Text));
+            Assert.False(Ui.Get(() => Page1_MainForm.Default.buttonNext.Enabled));
         }
     }
 }

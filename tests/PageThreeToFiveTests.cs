@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using DordaRa.Tests.Support;
@@ -68,6 +69,23 @@ namespace DordaRa.Tests
 
             Assert.Equal(new[] { "ann Conflict", "ben Conflict", "Cy Conflict", "cy Conflict", "dot " },
                 Ui.Get(() => Wizard.Rows(oPage3.dataGridUsersFromXMLFiles, "Alias", "Status")));
+        }
+
+        [Fact]
+        public void EachMainMessageKeepsOnlyItsOwnSiblings()
+        {
+            string Message(int pId) => "<main_message id=\"" + pId + "\"><message><message_filename>m" + pId + ".wav</message_filename></message>" +
+                "<siblings><sibling id=\"1\"><message><message_filename>m" + pId + "a.wav</message_filename></message></sibling></siblings></main_message>";
+            string strFolder = TestData.NewFolder();
+            File.WriteAllText(Path.Combine(strFolder, "1.xml"), "<mailbox id=\"1\"><configuration><alias>ann</alias><first_name /><last_name />" +
+                "<extension>500</extension><subscriber_template /><mwi /><paging><pager_number /></paging><password /></configuration>" +
+                "<speech><greetings /><messages>" + Message(1) + Message(2) + "</messages></speech></mailbox>");
+
+            Wizard.ToPage3(strFolder);
+
+            mailboxSpeechMessagesMain_messageCollection oMessages = GlobalItems.oUserData.Single().speech.messages.main_message;
+            Assert.Equal(new[] { "m1a.wav", "m2a.wav" }, new[] { 0, 1 }.Select(i => string.Join(",",
+                oMessages.GetMainMessageDetials(i).siblings.Cast<mailboxSpeechMessagesMain_messageSiblingsSibling>().Select(o => o.message.message_filename))));
         }
 
         [Fact]

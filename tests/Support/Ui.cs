@@ -54,8 +54,9 @@ namespace DordaRa.Tests.Support
 
         /// <summary>
         /// Runs the action on the UI thread; each modal dialog it opens is answered in turn by
-        /// clicking the button with the next text of pAnswers. Returns the titles of the dialogs
-        /// answered.
+        /// clicking the button with the next text of pAnswers; a dialog without that button, or
+        /// one past the answers, is closed with its first button. Returns the titles of the
+        /// dialogs answered.
         /// </summary>
         public static string[] RunAnswering(Action pAction, params string[] pAnswers)
         {
@@ -66,13 +67,15 @@ namespace DordaRa.Tests.Support
                 oTimer.Tick += (s, e) =>
                 {
                     Form oDialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && f.Modal && !(f is Cisco.Utility.FrmSplashScreen));
-                    if (oDialog == null || oTitles.Count >= pAnswers.Length)
+                    if (oDialog == null)
                         return;
-                    Button oButton = Buttons(oDialog).FirstOrDefault(b => b.Text.Replace("&", "").Trim() == pAnswers[oTitles.Count]);
+                    string strAnswer = oTitles.Count < pAnswers.Length ? pAnswers[oTitles.Count] : null;
+                    Button oButton = Buttons(oDialog).FirstOrDefault(b => b.Text.Replace("&", "").Trim() == strAnswer)
+                        ?? Buttons(oDialog).FirstOrDefault();
                     if (oButton == null)
                         return;
                     oTitles.Add(oDialog.Text);
-                    Console.WriteLine("answering \"" + oDialog.Text + "\" with " + pAnswers[oTitles.Count - 1]);
+                    Console.WriteLine("answering \"" + oDialog.Text + "\" with " + oButton.Text.Replace("&", "").Trim());
                     FillFolderBrowser(oDialog);
                     oButton.PerformClick();
                 };
