@@ -22,7 +22,7 @@ namespace DordaRa
         /// </summary>
         public static bool bRunningInDebugger = false;    // is this assembly running inside the debugger
         public static string[] oXmlFiles = null;
-        public static string[] oWaxFiles = null;
+        public static string[] oWavFiles = null;
         public static List<UserData> oUserData = new List<UserData>();
         internal static ConnectionServer CurrentConnectionServer = new ConnectionServer();
         static bool _userCancelationRequested = false;

@@ -118,7 +118,7 @@ namespace DordaRa
                 try
                 {
                     GlobalItems.oXmlFiles = Directory.GetFiles(textXMLRootFolder.Text, @"*.xml", SearchOption.AllDirectories);
-                    GlobalItems.oWaxFiles = Directory.GetFiles(textXMLRootFolder.Text, @"*.wav", SearchOption.AllDirectories);
+                    GlobalItems.oWavFiles = Directory.GetFiles(textXMLRootFolder.Text, @"*.wav", SearchOption.AllDirectories);
                 }
                 catch (Exception oException) when (oException is UnauthorizedAccessException || oException is IOException)
                 {

@@ -437,10 +437,10 @@ namespace DordaRa
                     // dist_lists.
                     int iNoDist_List = oDoc.Descendants("dist_list").Count();
                     oUserData.configuration.Totaldist_lists = iNoDist_List;
-                    List<XElement> x1 = oDoc.Descendants("dist_list").ToList();
+                    List<XElement> oDistListElements = oDoc.Descendants("dist_list").ToList();
                     List<mailboxConfigurationDist_listCollection> oDist_ListCollection = new List<mailboxConfigurationDist_listCollection>();
 
-                    foreach (XElement Edist_list in x1)
+                    foreach (XElement Edist_list in oDistListElements)
                     {
                         mailboxConfigurationDist_list _oDist_list = new mailboxConfigurationDist_list();
                         mailboxConfigurationDist_listCollection oDist_List = new mailboxConfigurationDist_listCollection();
@@ -697,15 +697,15 @@ namespace DordaRa
                 // Each user is matched by the first entry with exactly the same alias. Only
                 // checked rows can be marked, and conflict rows never are, so a duplicated alias
                 // is never imported.
-                int iCleanId = GlobalItems.oUserData.FindIndex(x => x.configuration.alias.Equals(oAlias));
+                int iUserIndex = GlobalItems.oUserData.FindIndex(x => x.configuration.alias.Equals(oAlias));
 
                 if (oRow.Cells["selected"].Value.Equals(true))
                 {
-                    GlobalItems.oUserData[iCleanId].IsSelected = true;
+                    GlobalItems.oUserData[iUserIndex].IsSelected = true;
                 }
                 else
                 {
-                    GlobalItems.oUserData[iCleanId].IsSelected = false;
+                    GlobalItems.oUserData[iUserIndex].IsSelected = false;
 
                 }
             }

@@ -429,7 +429,7 @@ namespace DordaRa
 		/// The page is rebuilt on each load, so the checks reflect the server as it is at that
 		/// moment.
 		/// </summary>
-		private void Page4_ConflictResolutionSubscriber_Load(object sender, EventArgs e)
+		private void Page5_ConflictResolutionSubscriber_Load(object sender, EventArgs e)
 		{
 			buttonNext.Enabled = false;
 			formNext = Page6_SubscriberDoImport.Default;
@@ -661,7 +661,7 @@ namespace DordaRa
 			this.Name = "Page5_ConflictResolutionSubscriber";
 			this.StartPosition = FormStartPosition.CenterScreen;
 			this.Text = "User Import Status with Cisco Unity Connection";
-			this.Load += new EventHandler(this.Page4_ConflictResolutionSubscriber_Load);
+			this.Load += new EventHandler(this.Page5_ConflictResolutionSubscriber_Load);
 			this.Controls.SetChildIndex(this.splitContainer1, 0);
 			this.Controls.SetChildIndex(this.labelPageDescription, 0);
 			((ISupportInitialize)(this.pictureBox1)).EndInit();

@@ -21,7 +21,7 @@ namespace DordaRa.Tests
             Assert.Equal(StandIn.ImportFolder + "\\", Ui.Get(() => Page1_MainForm.Default.textXMLRootFolder.Text));
             Assert.True(Ui.Get(() => Page1_MainForm.Default.buttonNext.Enabled));
             Assert.Equal(7, GlobalItems.oXmlFiles.Length);
-            Assert.Equal(7, GlobalItems.oWaxFiles.Length);
+            Assert.Equal(7, GlobalItems.oWavFiles.Length);
             Settings.Default.Reload();
             Assert.Equal(StandIn.ImportFolder + "\\", Settings.Default.LastSelectedXMLRootFolderLocation);
         }
