@@ -366,8 +366,7 @@ namespace DordaRa
               objXmlReader.XmlResolver = null;
               oXSDread = new StreamReader(mDir + @"\\GenericXSD.xsd");
               //create the schema validator object
-              XmlSchema objSchema = new XmlSchema();
-              objSchema = XmlSchema.Read(oXSDread, new ValidationEventHandler(_xmlReaderSettings_ValidationEventHandler));
+              XmlSchema objSchema = XmlSchema.Read(oXSDread, new ValidationEventHandler(_xmlReaderSettings_ValidationEventHandler));
 
               // setup validation
               XmlReaderSettings settings = new XmlReaderSettings();
@@ -423,12 +422,7 @@ namespace DordaRa
             progressBar1.Minimum = 0;
             progressBar1.Maximum = GlobalItems.oXmlFiles.Length;
             progressBar1.Value = 0;
-            DbFetchResult fetchResult =  new DbFetchResult()
-            {
-                Successful = true,
-                ErrorDetails = "",
-                SQLQuery = ""
-            };
+            DbFetchResult fetchResult;
             foreach (var oFile in GlobalItems.oXmlFiles)
             {
                 ErrorIndicator = 0;
@@ -504,10 +498,10 @@ namespace DordaRa
             Logger.AttachRichTextEditControl(textValidationLogOutput);
             if (!checkDoNotGenerateValidationReport.Checked)
             {
-                Logger.StartLogging("ValidationReport", frmRemoteLogin.Default.txtServerName.Text.ToString());
+                Logger.StartLogging("ValidationReport", frmRemoteLogin.Default.txtServerName.Text);
             }
             Logger.Log("================================================================", false, false, true);
-            Logger.Log("Running DordaRa version:" + System.Windows.Forms.Application.ProductVersion.ToString(), false, false, true);
+            Logger.Log("Running DordaRa version:" + System.Windows.Forms.Application.ProductVersion, false, false, true);
             Logger.Log("Remote Calranex Unity Connection version=" + GlobalItems.CurrentConnectionServer.UnityVersionString, false, false, true);
             Logger.Log("Remote Calranex Unity Connection server name=" + GlobalItems.CurrentConnectionServer.DatabaseServerName, false, false, true);
             Logger.Log("Remote Calranex Unity Connection login name=" + GlobalItems.CurrentConnectionServer.DatabaseLoginName, false, false, true);

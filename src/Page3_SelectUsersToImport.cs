@@ -435,8 +435,7 @@ namespace DordaRa
                 {
                     // dist_list elements are counted across the whole document, not only inside
                     // dist_lists.
-                    int iNoDist_List = oDoc.Descendants("dist_list").Count();
-                    oUserData.configuration.Totaldist_lists = iNoDist_List;
+                    oUserData.configuration.Totaldist_lists = oDoc.Descendants("dist_list").Count();
                     List<XElement> oDistListElements = oDoc.Descendants("dist_list").ToList();
                     List<mailboxConfigurationDist_listCollection> oDist_ListCollection = new List<mailboxConfigurationDist_listCollection>();
 
@@ -456,7 +455,6 @@ namespace DordaRa
                             oDL_list.type = EDL_Member.FirstAttribute.Value;
                             oDL_list.Value = EDL_Member.Value;
                             _oDL_member.Add(oDL_list);
-                            oDL_list = null;
                         }
 
 
@@ -464,12 +462,8 @@ namespace DordaRa
                         _oDist_list.dl_member = _oDL_member;
                         oDist_List.Add(_oDist_list);
                         oDist_ListCollection.Add(oDist_List);
-                        _oDist_list = null;
-                        oDist_List = null;
-
                     }
                     oUserData.configuration.dist_lists = oDist_ListCollection;
-                    oDist_ListCollection = null;
                 }
 
                 oUserData.speech.name_audio_file = QuerySpeech.First().strNameAudioFile.ToString();
@@ -690,10 +684,9 @@ namespace DordaRa
         /// </summary>
         public void SetSelectedRecords()
         {
-            string oAlias = string.Empty;
             foreach (DataGridViewRow oRow in dataGridUsersFromXMLFiles.Rows)
             {
-                oAlias = oRow.Cells["Alias"].Value.ToString();
+                string oAlias = oRow.Cells["Alias"].Value.ToString();
                 // Each user is matched by the first entry with exactly the same alias. Only
                 // checked rows can be marked, and conflict rows never are, so a duplicated alias
                 // is never imported.

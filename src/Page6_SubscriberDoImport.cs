@@ -238,11 +238,6 @@ namespace DordaRa
 
             try
             {
-                if (_recordedStreams != null)
-                {
-                    _recordedStreams = null;
-                }
-
                 _recordedStreams = new RecordedStreams(GlobalItems.CurrentConnectionServer);
 
                 // pre-flight check - make sure we can store WAVs to the target CUC
@@ -461,11 +456,9 @@ namespace DordaRa
 
                         Cisco.Utility.Logger.Log("Updating Subscriber; Alias: " + oAlias + " ObjectId: " + lsObjectId);
 
-                        UserData oUserData = new UserData();
-
                         // Users are matched to XML records by exact, case-sensitive alias.
                         int userIndex = GlobalItems.oUserData.FindIndex(x => x.configuration.alias.Equals(oAlias));
-                        oUserData = userIndex < 0 ? null : GlobalItems.oUserData[userIndex];
+                        UserData oUserData = userIndex < 0 ? null : GlobalItems.oUserData[userIndex];
 
                         if (oUserData == null)
                         {
@@ -525,7 +518,7 @@ namespace DordaRa
                         //MWI
                         if (!String.IsNullOrEmpty(oUserData.configuration.mwi.ToString()))
                         {
-                            DataTable dtMWIObjectIDs = new DataTable();
+                            DataTable dtMWIObjectIDs;
 
                             lsQuery = "Select objectid, DisplayName from vw_notificationmwi where subscriberobjectid=? AND MwiExtension=?";
                             GlobalItems.CurrentConnectionServer.DatabaseFunctions.FillDataTableBlocking(lsQuery, out dtMWIObjectIDs, true, lsObjectId, oUserData.configuration.extension.ToString());
@@ -652,10 +645,8 @@ namespace DordaRa
 
                         Cisco.Utility.Logger.Log("Restoring voice messages for Existing Subscriber; Alias: " + oAlias + " ObjectId: " + lsObjectId);
 
-                        UserData oUserData = new UserData();
-
                         int userIndex = GlobalItems.oUserData.FindIndex(x => x.configuration.alias.Equals(oAlias));
-                        oUserData = userIndex < 0 ? null : GlobalItems.oUserData[userIndex];
+                        UserData oUserData = userIndex < 0 ? null : GlobalItems.oUserData[userIndex];
 
                         if (oUserData == null)
                         {
@@ -777,7 +768,6 @@ namespace DordaRa
                 string mainMessageOriginatorAlias = string.Empty;
                 DateTime messageDateTime = DateTime.UtcNow;
 
-                UserData oUserData = new UserData();
                 string strWavName = oMainMsg.message.message_filename.ToString();
 
                 // String.Equals here is ordinal and case-sensitive. Only entries whose extension
@@ -803,7 +793,7 @@ namespace DordaRa
                     if (oMainMsg.siblings != null && oMainMsg.siblings.Count>0)
                     {
                         int siblingsCnt = oMainMsg.siblings.Count;
-                        mailboxSpeechMessagesMain_messageSiblingsSibling oSblingsMsg = new mailboxSpeechMessagesMain_messageSiblingsSibling();
+                        mailboxSpeechMessagesMain_messageSiblingsSibling oSblingsMsg = null;
 
                         // This is the prefix that sibling files must start with. For example,
                         // "Msg12.wav" gives "msg12", so a sibling named "msg12_1.wav" is added and
@@ -843,10 +833,9 @@ namespace DordaRa
                         }
 
                         // get most recent data of the main/sibling messages
-                        mailboxSpeechMessagesMain_messageSiblingsSibling oMostRecentMsg = new mailboxSpeechMessagesMain_messageSiblingsSibling();
                         // The last sibling in the collection is taken as the most recent part of
                         // the message.
-                        oMostRecentMsg = oMainMsg.siblings.GetSibilingDetails(siblingsCnt - 1);
+                        mailboxSpeechMessagesMain_messageSiblingsSibling oMostRecentMsg = oMainMsg.siblings.GetSibilingDetails(siblingsCnt - 1);
                         if (oSblingsMsg == null)
                         {
                             Logger.Log("(error) unable to find sibiling message data for user on RestoreMessages in Page6_SubscriberDoImport.cs.");
@@ -1227,8 +1216,6 @@ namespace DordaRa
             int dl_cnt = pUserData.dl_member.Count;
             int userIndex = -1;
             string lsQuery = string.Empty;
-            
-            UserData oUserData = new UserData();
 
             try
             {
@@ -1527,10 +1514,7 @@ namespace DordaRa
                             if (itemFiles.Length == 1)
                             {
                                 // found the wav file, now upload the file into CUC and return the wav file name of CUC to caller method
-                                if (RestoreWavToConnection(itemFiles[0], out CxnWavFileName))
-                                {
-
-                                }
+                                RestoreWavToConnection(itemFiles[0], out CxnWavFileName);
                             }
 
                         }
@@ -1552,10 +1536,7 @@ namespace DordaRa
                         if (itemFiles.Length == 1)
                         {
                             // wav file is present in searched folder, upload it
-                            if (RestoreWavToConnection(itemFiles[0], out CxnWavFileName))
-                            {
-
-                            }
+                            RestoreWavToConnection(itemFiles[0], out CxnWavFileName);
                         }
                         else
                         {
@@ -1578,18 +1559,10 @@ namespace DordaRa
         private bool RestoreWavToConnection(string pWavFileFullName, out string CxnWavFileName)
         {
             bool result = false;
-            // WavFileName and lsWavFileName both hold the bare file name, and the cache row uses
-            // the latter.
-            string WavFileName = System.IO.Path.GetFileName(pWavFileFullName);
             CxnWavFileName = string.Empty;
 
             try
             {
-                if (_recordedStreams != null)
-                {
-                    _recordedStreams = null;
-                }
-
                 // Each upload replaces the shared RecordedStreams instance. The Cancel handler
                 // terminates whichever instance is current at that moment.
                 _recordedStreams = new RecordedStreams(GlobalItems.CurrentConnectionServer);
@@ -1627,8 +1600,7 @@ namespace DordaRa
                 else
                 {
                     result = false;
-                    string lsError = ConnectionWAVFiles.LastError;
-                    Cisco.Utility.Logger.Log("(error) at RestoreWavToConnection in Page6_SubscriberDoImport.cs. Error: " + lsError);
+                    Cisco.Utility.Logger.Log("(error) at RestoreWavToConnection in Page6_SubscriberDoImport.cs. Error: " + ConnectionWAVFiles.LastError);
 
                 }
             }
