@@ -96,7 +96,7 @@ namespace DordaRa
             // folders are saved.
             if (DordaRa.Properties.Settings.Default.LastSelectedXMLRootFolderLocation.Length > 0)
             {
-                folderDlg.SelectedPath = DordaRa.Properties.Settings.Default.LastSelectedXMLRootFolderLocation.ToString();
+                folderDlg.SelectedPath = DordaRa.Properties.Settings.Default.LastSelectedXMLRootFolderLocation;
             }
             if (folderDlg.ShowDialog() == DialogResult.Cancel) return;
 
@@ -144,7 +144,7 @@ namespace DordaRa
                     buttonNext.Enabled = true;
 
                     // store the last selected folder
-                    DordaRa.Properties.Settings.Default.LastSelectedXMLRootFolderLocation = textXMLRootFolder.Text.ToString().Trim();
+                    DordaRa.Properties.Settings.Default.LastSelectedXMLRootFolderLocation = textXMLRootFolder.Text.Trim();
                     DordaRa.Properties.Settings.Default.Save();
 
                 }

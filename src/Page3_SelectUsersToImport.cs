@@ -245,11 +245,11 @@ namespace DordaRa
                 foreach (UserData ouser in GlobalItems.oUserData)
                 {
                     DataRow oNewRow = dtUersFromXMLFiles.NewRow();
-                    oNewRow["Alias"] = ouser.configuration.alias.ToString();
-                    oNewRow["FirstName"] = ouser.configuration.first_name.ToString();
-                    oNewRow["LastName"] = ouser.configuration.last_name.ToString();
-                    oNewRow["Extension"] = ouser.configuration.extension.ToString();
-                    oNewRow["UserTemplate"] = ouser.configuration.subscriber_template.ToString();
+                    oNewRow["Alias"] = ouser.configuration.alias;
+                    oNewRow["FirstName"] = ouser.configuration.first_name;
+                    oNewRow["LastName"] = ouser.configuration.last_name;
+                    oNewRow["Extension"] = ouser.configuration.extension;
+                    oNewRow["UserTemplate"] = ouser.configuration.subscriber_template;
 
                     dtUersFromXMLFiles.Rows.Add(oNewRow);
                 }
@@ -418,20 +418,20 @@ namespace DordaRa
                 oUserData.IsSelected = false;
                 oUserData.id = oDoc.Root.FirstAttribute.Value;
 
-                oUserData.configuration.alias = QueryConfiguration.First().strAlias.ToString();
-                oUserData.configuration.first_name = QueryConfiguration.First().strFirstName.ToString();
-                oUserData.configuration.last_name = QueryConfiguration.First().strLastName.ToString();
-                oUserData.configuration.extension = QueryConfiguration.First().strExtension.ToString();
-                oUserData.configuration.attendantextension = QueryConfiguration.First().strAttendantExtensions.ToString();
-                oUserData.configuration.department = QueryConfiguration.First().strDepartment.ToString();
-                oUserData.configuration.subscriber_template = QueryConfiguration.First().strSubscriberTemplate.ToString();
-                oUserData.configuration.mwi = QueryConfiguration.First().strMWI.ToString();
+                oUserData.configuration.alias = QueryConfiguration.First().strAlias;
+                oUserData.configuration.first_name = QueryConfiguration.First().strFirstName;
+                oUserData.configuration.last_name = QueryConfiguration.First().strLastName;
+                oUserData.configuration.extension = QueryConfiguration.First().strExtension;
+                oUserData.configuration.attendantextension = QueryConfiguration.First().strAttendantExtensions;
+                oUserData.configuration.department = QueryConfiguration.First().strDepartment;
+                oUserData.configuration.subscriber_template = QueryConfiguration.First().strSubscriberTemplate;
+                oUserData.configuration.mwi = QueryConfiguration.First().strMWI;
                 // First() requires at least one paging element in the configuration. Otherwise
                 // this file is skipped through the catch.
-                oUserData.configuration.paging.pager_number = QueryConfiguration.First().strPager.First().strPagerNumber.ToString();
-                oUserData.configuration.password = QueryConfiguration.First().strPassword.ToString();
+                oUserData.configuration.paging.pager_number = QueryConfiguration.First().strPager.First().strPagerNumber;
+                oUserData.configuration.password = QueryConfiguration.First().strPassword;
 
-                if (QueryConfiguration.First().strDistLists.ToString().Equals("1"))
+                if (QueryConfiguration.First().strDistLists.Equals("1"))
                 {
                     // dist_list elements are counted across the whole document, not only inside
                     // dist_lists.
@@ -466,16 +466,16 @@ namespace DordaRa
                     oUserData.configuration.dist_lists = oDist_ListCollection;
                 }
 
-                oUserData.speech.name_audio_file = QuerySpeech.First().strNameAudioFile.ToString();
+                oUserData.speech.name_audio_file = QuerySpeech.First().strNameAudioFile;
 
                 // The speech block needs at least one greetings element. Missing greeting children
                 // become an empty string.
-                oUserData.speech.greetings.greeting_day = QuerySpeech.First().strGreeting.First().strGreetingDay.ToString();
-                oUserData.speech.greetings.greeting_night = QuerySpeech.First().strGreeting.First().strGreetingNight.ToString();
-                oUserData.speech.greetings.greeting_holiday = QuerySpeech.First().strGreeting.First().strGreetingHoliday.ToString();
-                oUserData.speech.greetings.greeting_busy = QuerySpeech.First().strGreeting.First().strGreetingBusy.ToString();
+                oUserData.speech.greetings.greeting_day = QuerySpeech.First().strGreeting.First().strGreetingDay;
+                oUserData.speech.greetings.greeting_night = QuerySpeech.First().strGreeting.First().strGreetingNight;
+                oUserData.speech.greetings.greeting_holiday = QuerySpeech.First().strGreeting.First().strGreetingHoliday;
+                oUserData.speech.greetings.greeting_busy = QuerySpeech.First().strGreeting.First().strGreetingBusy;
 
-                if (QuerySpeech.First().strMessages.ToString().Equals("1"))
+                if (QuerySpeech.First().strMessages.Equals("1"))
                 {
                     List<XElement> OMessages = oDoc.Descendants("messages").ToList();
                     int iNoSibling = oDoc.Descendants("sibling").Count();
@@ -492,30 +492,30 @@ namespace DordaRa
                         mailboxSpeechMessagesMain_message _oMainMessage = new mailboxSpeechMessagesMain_message();
                         // Ids are parsed as Int16, so a value outside -32768..32767 or a
                         // non-number throws and skips the whole file.
-                        _oMainMessage.id = Convert.ToInt16(Imessages.FirstAttribute.Value.ToString());
+                        _oMainMessage.id = Convert.ToInt16(Imessages.FirstAttribute.Value);
                         if (Imessages.Element("message").Element("sender") != null)
                         {
-                            _oMainMessage.message.sender = String.IsNullOrEmpty(Imessages.Element("message").Element("sender").Value.ToString()) ? string.Empty : Imessages.Element("message").Element("sender").Value.ToString();
+                            _oMainMessage.message.sender = String.IsNullOrEmpty(Imessages.Element("message").Element("sender").Value) ? string.Empty : Imessages.Element("message").Element("sender").Value;
                         }
                         if (Imessages.Element("message").Element("date_time") != null)
                         {
                             // An empty date_time is replaced by the current UTC time in the local
                             // culture's format. A missing date_time element is left unset.
-                            _oMainMessage.message.date_time = String.IsNullOrEmpty(Imessages.Element("message").Element("date_time").Value.ToString()) ? System.DateTime.UtcNow.ToString() : Imessages.Element("message").Element("date_time").Value.ToString();
+                            _oMainMessage.message.date_time = String.IsNullOrEmpty(Imessages.Element("message").Element("date_time").Value) ? System.DateTime.UtcNow.ToString() : Imessages.Element("message").Element("date_time").Value;
                         }
                         if (Imessages.Element("message").Element("is_played") != null)
                         {
-                            _oMainMessage.message.is_played = String.IsNullOrEmpty(Imessages.Element("message").Element("is_played").Value.ToString()) ? string.Empty : Imessages.Element("message").Element("is_played").Value.ToString();
+                            _oMainMessage.message.is_played = String.IsNullOrEmpty(Imessages.Element("message").Element("is_played").Value) ? string.Empty : Imessages.Element("message").Element("is_played").Value;
                         }
                         if (Imessages.Element("message").Element("is_urgent") != null)
                         {
-                            _oMainMessage.message.is_urgent = String.IsNullOrEmpty(Imessages.Element("message").Element("is_urgent").Value.ToString()) ? string.Empty : Imessages.Element("message").Element("is_urgent").Value.ToString();
+                            _oMainMessage.message.is_urgent = String.IsNullOrEmpty(Imessages.Element("message").Element("is_urgent").Value) ? string.Empty : Imessages.Element("message").Element("is_urgent").Value;
                         }
                         // A main message is added only when it has a message_filename element.
                         // Siblings are read only under that condition.
                         if (Imessages.Element("message").Element("message_filename") != null)
                         {
-                            _oMainMessage.message.message_filename = String.IsNullOrEmpty(Imessages.Element("message").Element("message_filename").Value.ToString()) ? string.Empty : Imessages.Element("message").Element("message_filename").Value.ToString();
+                            _oMainMessage.message.message_filename = String.IsNullOrEmpty(Imessages.Element("message").Element("message_filename").Value) ? string.Empty : Imessages.Element("message").Element("message_filename").Value;
 
                             if (Imessages.Element("siblings") != null)
                             {
@@ -525,28 +525,28 @@ namespace DordaRa
                                     {
                                         mailboxSpeechMessagesMain_messageSiblingsSibling oSiblingData = new mailboxSpeechMessagesMain_messageSiblingsSibling();
 
-                                        oSiblingData.id = Convert.ToInt16(Isibling.FirstAttribute.Value.ToString());
+                                        oSiblingData.id = Convert.ToInt16(Isibling.FirstAttribute.Value);
 
                                         if (Isibling.Element("message").Element("sender") != null)
                                         {
-                                            oSiblingData.message.sender = String.IsNullOrEmpty(Isibling.Element("message").Element("sender").Value.ToString()) ? string.Empty : Isibling.Element("message").Element("sender").Value.ToString();
+                                            oSiblingData.message.sender = String.IsNullOrEmpty(Isibling.Element("message").Element("sender").Value) ? string.Empty : Isibling.Element("message").Element("sender").Value;
                                         }
                                         if (Isibling.Element("message").Element("date_time") != null)
                                         {
-                                            oSiblingData.message.date_time = String.IsNullOrEmpty(Isibling.Element("message").Element("date_time").Value.ToString()) ? System.DateTime.UtcNow.ToString() : Isibling.Element("message").Element("date_time").Value.ToString();
+                                            oSiblingData.message.date_time = String.IsNullOrEmpty(Isibling.Element("message").Element("date_time").Value) ? System.DateTime.UtcNow.ToString() : Isibling.Element("message").Element("date_time").Value;
                                         }
                                         if (Isibling.Element("message").Element("is_played") != null)
                                         {
-                                            oSiblingData.message.is_played = String.IsNullOrEmpty(Isibling.Element("message").Element("is_played").Value.ToString()) ? string.Empty : Isibling.Element("message").Element("is_played").Value.ToString();
+                                            oSiblingData.message.is_played = String.IsNullOrEmpty(Isibling.Element("message").Element("is_played").Value) ? string.Empty : Isibling.Element("message").Element("is_played").Value;
                                         }
                                         if (Isibling.Element("message").Element("is_urgent") != null)
                                         {
-                                            oSiblingData.message.is_urgent = String.IsNullOrEmpty(Isibling.Element("message").Element("is_urgent").Value.ToString()) ? string.Empty : Isibling.Element("message").Element("is_urgent").Value.ToString();
+                                            oSiblingData.message.is_urgent = String.IsNullOrEmpty(Isibling.Element("message").Element("is_urgent").Value) ? string.Empty : Isibling.Element("message").Element("is_urgent").Value;
                                         }
                                         // Likewise, a sibling without message_filename is dropped.
                                         if (Isibling.Element("message").Element("message_filename") != null)
                                         {
-                                            oSiblingData.message.message_filename = String.IsNullOrEmpty(Isibling.Element("message").Element("message_filename").Value.ToString()) ? string.Empty : Isibling.Element("message").Element("message_filename").Value.ToString();
+                                            oSiblingData.message.message_filename = String.IsNullOrEmpty(Isibling.Element("message").Element("message_filename").Value) ? string.Empty : Isibling.Element("message").Element("message_filename").Value;
                                             oSiblingDataCollection.Add(oSiblingData);
                                         }
                                     }

@@ -184,8 +184,8 @@ namespace DordaRa
 					// Each selected user is classified against the target server before any
 					// template lookup, so the grid row always carries a match type even when no
 					// template is found.
-					var matchType = ConflictsInConnectionDatabase(pUser.configuration.alias.ToString().Trim(),
-																  pUser.configuration.extension.ToString().Trim(),
+					var matchType = ConflictsInConnectionDatabase(pUser.configuration.alias.Trim(),
+																  pUser.configuration.extension.Trim(),
 																  pPartitionObjectId, out string strOverwriteDescription,
 																  out strOverwriteObjectId,
 																  out strOverwriteDisplayName, out strOverwriteExtension,
@@ -193,7 +193,7 @@ namespace DordaRa
 					string strUserTemplateValue = string.Empty;
 					string userTemplateStatus = string.Empty;
 
-					string strUserTemplateName = pUser.configuration.subscriber_template.ToString().Trim();
+					string strUserTemplateName = pUser.configuration.subscriber_template.Trim();
 					string strTemplateQuery = "SELECT alias FROM vw_SubscriberTemplate WHERE fn_tolower(alias)=?";
 
 					// check if the default template is available in current server
@@ -231,7 +231,7 @@ namespace DordaRa
 						userTemplateStatus = "BackedUpDefaultTemplate";
 					}
 
-					AddUserToGrid(pUser.configuration.extension.ToString().Trim(), pUser.configuration.alias.ToString().Trim(), strUserTemplateValue, userTemplateStatus, strOverwriteObjectId, strOverwriteDisplayName, strOverwriteExtension, strOverwriteAlias, strOverwritePartition, strOverwriteDescription, matchType);
+					AddUserToGrid(pUser.configuration.extension.Trim(), pUser.configuration.alias.Trim(), strUserTemplateValue, userTemplateStatus, strOverwriteObjectId, strOverwriteDisplayName, strOverwriteExtension, strOverwriteAlias, strOverwritePartition, strOverwriteDescription, matchType);
 				}
 			}
 		}

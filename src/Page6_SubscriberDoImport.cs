@@ -141,13 +141,13 @@ namespace DordaRa
             Cisco.Utility.Logger.AttachRichTextEditControl(txtLogOutput);
 
             // logging information
-            Cisco.Utility.Logger.StartLogging("", frmRemoteLogin.Default.txtServerName.Text.ToString());
+            Cisco.Utility.Logger.StartLogging("", frmRemoteLogin.Default.txtServerName.Text);
             Cisco.Utility.Logger.Log("================================================================", false, false, true, false, false, false, false);
-            Cisco.Utility.Logger.Log("Running DordaRa version:" + Application.ProductVersion.ToString(), false, false, true, false, false, false, false);
+            Cisco.Utility.Logger.Log("Running DordaRa version:" + Application.ProductVersion, false, false, true, false, false, false, false);
             Cisco.Utility.Logger.Log("Remote Cisco Unity Connection version=" + GlobalItems.CurrentConnectionServer.UnityVersionString, false, false, true, false, false, false, false);
             Cisco.Utility.Logger.Log("Remote Cisco Unity Connection server name=" + GlobalItems.CurrentConnectionServer.DatabaseServerName, false, false, true, false, false, false, false);
             Cisco.Utility.Logger.Log("Remote Cisco Unity Connection login name=" + GlobalItems.CurrentConnectionServer.DatabaseLoginName, false, false, true, false, false, false, false);
-            Cisco.Utility.Logger.Log("Selected root folder=" + Page1_MainForm.Default.textXMLRootFolder.Text.ToString(), false, false, true, false, false, false, false);
+            Cisco.Utility.Logger.Log("Selected root folder=" + Page1_MainForm.Default.textXMLRootFolder.Text, false, false, true, false, false, false, false);
             Cisco.Utility.Logger.Log("================================================================", false, false, true, false, false, false, false);
             Cisco.Utility.Logger.Log("Local time=" + DateTime.Now, false, false, true, false, false, false, false);
             Cisco.Utility.Logger.Log("================================================================", false, false, true, false, false, false, false);
@@ -297,7 +297,7 @@ namespace DordaRa
                     labelRunningTask.Text = "Creating New Subscriber into Connection";
                     //Need to create user on target server and get its object-id.
                     //Search in the dt table and get the user data for restoration.
-                    if (dgv_row.Cells["UserState"].Value.ToString().Trim().Equals("CreateNew".ToString().Trim()))
+                    if (dgv_row.Cells["UserState"].Value.ToString().Trim().Equals("CreateNew"))
                     {
                         Cisco.Utility.Logger.Log("Creating New Subscriber; Alias: " + dgv_row.Cells["Alias"].Value.ToString());
 
@@ -374,7 +374,7 @@ namespace DordaRa
                         }
                         continue;
                     }
-                    else if(dgv_row.Cells["UserState"].Value.ToString().Equals("OverwriteExisting".ToString().Trim()))
+                    else if(dgv_row.Cells["UserState"].Value.ToString().Equals("OverwriteExisting"))
                     {
                         // With "only restore messages" checked, existing users go to a separate
                         // table that the second pass uses for messages only. Otherwise they get
@@ -516,24 +516,24 @@ namespace DordaRa
                         }
 
                         //MWI
-                        if (!String.IsNullOrEmpty(oUserData.configuration.mwi.ToString()))
+                        if (!String.IsNullOrEmpty(oUserData.configuration.mwi))
                         {
                             DataTable dtMWIObjectIDs;
 
                             lsQuery = "Select objectid, DisplayName from vw_notificationmwi where subscriberobjectid=? AND MwiExtension=?";
-                            GlobalItems.CurrentConnectionServer.DatabaseFunctions.FillDataTableBlocking(lsQuery, out dtMWIObjectIDs, true, lsObjectId, oUserData.configuration.extension.ToString());
+                            GlobalItems.CurrentConnectionServer.DatabaseFunctions.FillDataTableBlocking(lsQuery, out dtMWIObjectIDs, true, lsObjectId, oUserData.configuration.extension);
                             if (dtMWIObjectIDs.Rows.Count > 0)
                             {
                                 foreach (DataRow row in dtMWIObjectIDs.Rows)
                                 {
-                                    UpdateMWIInfo(oUserData.configuration.mwi.ToString(), row);
+                                    UpdateMWIInfo(oUserData.configuration.mwi, row);
                                 }
 
                             }
                             else
                             {
                                 //No MWI for this subscriber... Relax.
-                                Logger.Log("    Subscriber doesn't have any MWI; Alias:" + oUserData.configuration.alias.ToString());
+                                Logger.Log("    Subscriber doesn't have any MWI; Alias:" + oUserData.configuration.alias);
                             }
 
                             // check user abort
@@ -545,13 +545,13 @@ namespace DordaRa
                         }
 
                         //PAGER
-                        if (!String.IsNullOrEmpty(oUserData.configuration.paging.pager_number.ToString()))
+                        if (!String.IsNullOrEmpty(oUserData.configuration.paging.pager_number))
                         {
                             lsQuery = "Select objectid from vw_notificationdevicepager where subscriberobjectid=?";
                             // Only the single pager device returned by this query is updated, and
                             // it is always set active.
                             string PagerObjectId = GlobalItems.CurrentConnectionServer.DatabaseFunctions.GetSingleValueFromQuery(lsQuery, false, "", lsObjectId);
-                            UpdatePagerInfo(oUserData.configuration.paging.pager_number.ToString(), PagerObjectId);
+                            UpdatePagerInfo(oUserData.configuration.paging.pager_number, PagerObjectId);
 
 
                             // check user abort
@@ -564,9 +564,9 @@ namespace DordaRa
 
                         // The PIN is sent only when the XML holds one. A user without one keeps
                         // whatever credential the server assigned.
-                        if (!String.IsNullOrEmpty(oUserData.configuration.password.ToString()))
+                        if (!String.IsNullOrEmpty(oUserData.configuration.password))
                         {
-                            UpdatePINInfo(oUserData.configuration.password.ToString(), lsObjectId);
+                            UpdatePINInfo(oUserData.configuration.password, lsObjectId);
                         }
 
                         // check user abort
@@ -768,7 +768,7 @@ namespace DordaRa
                 string mainMessageOriginatorAlias = string.Empty;
                 DateTime messageDateTime = DateTime.UtcNow;
 
-                string strWavName = oMainMsg.message.message_filename.ToString();
+                string strWavName = oMainMsg.message.message_filename;
 
                 // String.Equals here is ordinal and case-sensitive. Only entries whose extension
                 // is exactly ".wav" are restored, and any other entry is skipped without a log
@@ -778,10 +778,10 @@ namespace DordaRa
                     List<string> messageList = new List<string>();
 
                     //fetch the message file name for main message
-                    string[] itemFiles = Directory.GetFiles(Page1_MainForm.Default.textXMLRootFolder.Text.ToString().Trim(), strWavName, SearchOption.AllDirectories);
+                    string[] itemFiles = Directory.GetFiles(Page1_MainForm.Default.textXMLRootFolder.Text.Trim(), strWavName, SearchOption.AllDirectories);
                     if (itemFiles.Length==1)
                     {
-                        messageList.Add(itemFiles[0].ToString().Trim());
+                        messageList.Add(itemFiles[0].Trim());
                     }
                     else
                     {
@@ -811,17 +811,17 @@ namespace DordaRa
                             }
 
                             //fetch message filename from sibling messages
-                            string _wavName = oSblingsMsg.message.message_filename.ToString();
+                            string _wavName = oSblingsMsg.message.message_filename;
 
                             //fetch the message file name for sibling message
-                            string[] itemFiles2 = Directory.GetFiles(Page1_MainForm.Default.textXMLRootFolder.Text.ToString().Trim(), _wavName, SearchOption.AllDirectories);
+                            string[] itemFiles2 = Directory.GetFiles(Page1_MainForm.Default.textXMLRootFolder.Text.Trim(), _wavName, SearchOption.AllDirectories);
                             if (itemFiles2.Length == 1)
                             {
                                 // A sibling file that exists but does not start with the main
                                 // file's prefix is dropped without a log line.
                                 if (Path.GetFileName(itemFiles2[0]).ToLower().StartsWith(strFilter))
                                 {
-                                    messageList.Add(itemFiles2[0].ToString());
+                                    messageList.Add(itemFiles2[0]);
                                 }
                                                                
                             }
@@ -849,7 +849,7 @@ namespace DordaRa
                         senderIndex = GlobalItems.oUserData.FindIndex(x => x.id.Equals(senderName));
                         if (senderIndex >= 0)
                         {
-                            senderAlias = GlobalItems.oUserData[senderIndex].configuration.alias.ToString();
+                            senderAlias = GlobalItems.oUserData[senderIndex].configuration.alias;
                             if (!string.IsNullOrEmpty(senderAlias))
                             {
                                 string lsQuery = "Select smtpaddress from vw_smtpaddress where alias=?";
@@ -889,7 +889,7 @@ namespace DordaRa
                     senderIndex = GlobalItems.oUserData.FindIndex(x => x.id.Equals(senderName));
                     if (senderIndex >= 0)
                     {
-                        senderAlias = GlobalItems.oUserData[senderIndex].configuration.alias.ToString();
+                        senderAlias = GlobalItems.oUserData[senderIndex].configuration.alias;
                         if (!string.IsNullOrEmpty(senderAlias))
                         {
                             string lsQuery = "Select smtpaddress from vw_smtpaddress where alias=?";
@@ -1005,12 +1005,12 @@ namespace DordaRa
                 string CxnGreetingWavName = string.Empty;
 
                 // Getting the voice name
-                if (!string.IsNullOrEmpty(pUserData.speech.name_audio_file.ToString().Trim()))
+                if (!string.IsNullOrEmpty(pUserData.speech.name_audio_file.Trim()))
                 {
                     Cisco.Utility.Logger.Log("    Checking for subscriber voice name.");
                     // The voice name is uploaded before the modify command is built, so its
                     // server-side file name can be passed as pVoiceName.
-                    this.RestoreGreetingStreams(pUserData.speech.name_audio_file.ToString().Trim(), out CxnGreetingWavName);
+                    this.RestoreGreetingStreams(pUserData.speech.name_audio_file.Trim(), out CxnGreetingWavName);
                 }
 
                 ConnectionOdbcDatabaseFunctions cnxDBFunc = GlobalItems.CurrentConnectionServer.DatabaseFunctions;
@@ -1020,21 +1020,21 @@ namespace DordaRa
                 cnxDBFunc.AddCommandParam("pObjectId", OdbcType.Char, pObjectId);
                 // Empty XML fields are not sent as parameters, so the modify call does not include
                 // them.
-                if (!String.IsNullOrEmpty(pUserData.configuration.first_name.ToString()))
+                if (!String.IsNullOrEmpty(pUserData.configuration.first_name))
                 {
-                    cnxDBFunc.AddCommandParam("pFirstName", OdbcType.Char, pUserData.configuration.first_name.ToString());
+                    cnxDBFunc.AddCommandParam("pFirstName", OdbcType.Char, pUserData.configuration.first_name);
                 }
-                if (!String.IsNullOrEmpty(pUserData.configuration.last_name.ToString()))
+                if (!String.IsNullOrEmpty(pUserData.configuration.last_name))
                 {
-                    cnxDBFunc.AddCommandParam("pLastName", OdbcType.Char, pUserData.configuration.last_name.ToString());
+                    cnxDBFunc.AddCommandParam("pLastName", OdbcType.Char, pUserData.configuration.last_name);
                 }
-                if (!String.IsNullOrEmpty(pUserData.configuration.department.ToString()))
+                if (!String.IsNullOrEmpty(pUserData.configuration.department))
                 {
-                    cnxDBFunc.AddCommandParam("pDepartment", OdbcType.Char, pUserData.configuration.department.ToString());
+                    cnxDBFunc.AddCommandParam("pDepartment", OdbcType.Char, pUserData.configuration.department);
                 }
                 // The voice name is set only if both the XML names a file and the upload produced
                 // a server-side name.
-                if (!String.IsNullOrEmpty(pUserData.speech.name_audio_file.ToString()) && !String.IsNullOrEmpty(CxnGreetingWavName))
+                if (!String.IsNullOrEmpty(pUserData.speech.name_audio_file) && !String.IsNullOrEmpty(CxnGreetingWavName))
                 {
                     cnxDBFunc.AddCommandParam("pVoiceName", OdbcType.VarChar, CxnGreetingWavName);
                 }
@@ -1168,15 +1168,15 @@ namespace DordaRa
             bool result = false;
             // Both the list name and its numeric id come from the XML list id. For example, id 3
             // gives the display name "Private List3" and numeric id "3".
-            Cisco.Utility.Logger.Log("    Creating new private distribution list name: Private List" + pDLData.id.ToString());
+            Cisco.Utility.Logger.Log("    Creating new private distribution list name: Private List" + pDLData.id);
             try
             {
                 ConnectionOdbcDatabaseFunctions cnxDBFunc = GlobalItems.CurrentConnectionServer.DatabaseFunctions;
                 cnxDBFunc.StartNewCommand("csp_PersonalGroupCreate", true);
-                cnxDBFunc.AddCommandParam("pDisplayName", OdbcType.Char, "Private List" + pDLData.id.ToString());
+                cnxDBFunc.AddCommandParam("pDisplayName", OdbcType.Char, "Private List" + pDLData.id);
                 cnxDBFunc.AddCommandParam("pUserObjectId", OdbcType.Char, pUserObjectId);
                 cnxDBFunc.AddCommandParam("pIsVoiceMailList", OdbcType.SmallInt, "1");
-                cnxDBFunc.AddCommandParam("pNumericId", OdbcType.VarChar, pDLData.id.ToString());
+                cnxDBFunc.AddCommandParam("pNumericId", OdbcType.VarChar, pDLData.id);
 
                 DbFetchResult dbResult = cnxDBFunc.ExecuteProc(ref pPDLObjectId, "pObjectId");
 
@@ -1230,14 +1230,14 @@ namespace DordaRa
                     {
 
                         // Custom Query to get user's Object ID.
-                        mailboxId = dl.Value.ToString().Trim();
+                        mailboxId = dl.Value.Trim();
                         // Members are resolved by mailbox id against the XML users first, and then
                         // by alias on the server. A member missing from either is skipped with a
                         // log line.
                         userIndex = GlobalItems.oUserData.FindIndex(x => x.id.Equals(mailboxId));
                         if (userIndex >= 0)
                         {
-                            aliasFetchedFromXml = GlobalItems.oUserData[userIndex].configuration.alias.ToString();
+                            aliasFetchedFromXml = GlobalItems.oUserData[userIndex].configuration.alias;
                             if (!string.IsNullOrEmpty(aliasFetchedFromXml))
                             {
                                 lsQuery = "Select object_globaluserobjectid from vw_alias where alias=?";
@@ -1252,7 +1252,7 @@ namespace DordaRa
                         else
                         {
                             globalUserObjectid = string.Empty;
-                            Logger.Log("        (warning) unable to find subscriber with mailbox ID: " + dl.Value.ToString().Trim());
+                            Logger.Log("        (warning) unable to find subscriber with mailbox ID: " + dl.Value.Trim());
                             continue;
                             
                         }
@@ -1268,11 +1268,11 @@ namespace DordaRa
                             // returns an object id.
                             if (dbResult.Successful && !String.IsNullOrEmpty(lsMemberObjectId))
                             {
-                                Logger.Log("            User added; mailbox ID: " + dl.Value.ToString().Trim() + ", alias: " + aliasFetchedFromXml);
+                                Logger.Log("            User added; mailbox ID: " + dl.Value.Trim() + ", alias: " + aliasFetchedFromXml);
                             }
                             else
                             {
-                                Logger.Log("(error) while adding subscriber  mailbox ID: " + dl.Value.ToString().Trim() + " and alias:" + aliasFetchedFromXml + " in private distribution list at UpdatePrivateDistributionList in Page6_SubscriberDoImport.cs.Error: " + dbResult.ErrorDetails);
+                                Logger.Log("(error) while adding subscriber  mailbox ID: " + dl.Value.Trim() + " and alias:" + aliasFetchedFromXml + " in private distribution list at UpdatePrivateDistributionList in Page6_SubscriberDoImport.cs.Error: " + dbResult.ErrorDetails);
                             }
                         }
                         else
@@ -1283,7 +1283,7 @@ namespace DordaRa
                     }
                     else
                     {
-                        Logger.Log("        (warning) this is not a subscriber,hance we are skipping it. Mailbox ID: " + dl.Value.ToString().Trim());
+                        Logger.Log("        (warning) this is not a subscriber,hance we are skipping it. Mailbox ID: " + dl.Value.Trim());
                         continue;
                     }
                 }
@@ -1309,11 +1309,11 @@ namespace DordaRa
                 Cisco.Utility.Logger.Log("    Updating Greeting Information.");
 
                 // 1--> Checking the busy greeting rule
-                if (!String.IsNullOrEmpty(pUserData.speech.greetings.greeting_busy.ToString()))
+                if (!String.IsNullOrEmpty(pUserData.speech.greetings.greeting_busy))
                 {
                     Cisco.Utility.Logger.Log("    Restoring busy greeting rule");
 
-                    RestoreGreetingStreams(pUserData.speech.greetings.greeting_busy.ToString(), out BusyGreetingWavName);
+                    RestoreGreetingStreams(pUserData.speech.greetings.greeting_busy, out BusyGreetingWavName);
 
                     if (!string.IsNullOrEmpty(BusyGreetingWavName))
                     {
@@ -1321,7 +1321,7 @@ namespace DordaRa
                         string lsQuery = "Select callhandlerobjectid from vw_subscriberbasic where alias=?";
                         // The call handler is looked up by the XML alias, not by the object id, so
                         // the alias must match the server record.
-                        string lsCallHandlerObjectId = GlobalItems.CurrentConnectionServer.DatabaseFunctions.GetSingleValueFromQuery(lsQuery, false, "", pUserData.configuration.alias.ToString());
+                        string lsCallHandlerObjectId = GlobalItems.CurrentConnectionServer.DatabaseFunctions.GetSingleValueFromQuery(lsQuery, false, "", pUserData.configuration.alias);
 
                         if (!string.IsNullOrEmpty(lsCallHandlerObjectId))
                         {
@@ -1341,16 +1341,16 @@ namespace DordaRa
                 }
 
                 // 2--> Checking the standard greeting rule
-                if (!string.IsNullOrEmpty(pUserData.speech.greetings.greeting_day.ToString()))
+                if (!string.IsNullOrEmpty(pUserData.speech.greetings.greeting_day))
                 {
                     Cisco.Utility.Logger.Log("    Restoring standard greeting rule");
 
-                    this.RestoreGreetingStreams(pUserData.speech.greetings.greeting_day.ToString(), out DayGreetingWavName);
+                    this.RestoreGreetingStreams(pUserData.speech.greetings.greeting_day, out DayGreetingWavName);
                     if (!String.IsNullOrEmpty(DayGreetingWavName))
                     {
                         // 2---> Fetch the call handler data for standard greeting
                         string lsQuery = "Select callhandlerobjectid from vw_subscriberbasic where alias=?";
-                        string lsCallHandlerObjectId = GlobalItems.CurrentConnectionServer.DatabaseFunctions.GetSingleValueFromQuery(lsQuery, false, "", pUserData.configuration.alias.ToString());
+                        string lsCallHandlerObjectId = GlobalItems.CurrentConnectionServer.DatabaseFunctions.GetSingleValueFromQuery(lsQuery, false, "", pUserData.configuration.alias);
                         if (!String.IsNullOrEmpty(lsCallHandlerObjectId))
                         {
                             RestoreGreetingStreamsFile(lsCallHandlerObjectId, "Standard", "1033", DayGreetingWavName);
@@ -1364,17 +1364,17 @@ namespace DordaRa
                 }
 
                 // 3--> Checking the holiday greeting rule
-                if (!string.IsNullOrEmpty(pUserData.speech.greetings.greeting_holiday.ToString()))
+                if (!string.IsNullOrEmpty(pUserData.speech.greetings.greeting_holiday))
                 {
                     Cisco.Utility.Logger.Log("    Restoring holiday greeting rule");
 
-                    RestoreGreetingStreams(pUserData.speech.greetings.greeting_holiday.ToString(), out HolidayGreetingWavName);
+                    RestoreGreetingStreams(pUserData.speech.greetings.greeting_holiday, out HolidayGreetingWavName);
 
                     if (!string.IsNullOrEmpty(HolidayGreetingWavName))
                     {
                         // 2---> Fetch the call handler data for holiday greeting
                         string lsQuery = "Select callhandlerobjectid from vw_subscriberbasic where alias=?";
-                        string lsCallHandlerObjectId = GlobalItems.CurrentConnectionServer.DatabaseFunctions.GetSingleValueFromQuery(lsQuery, false, "", pUserData.configuration.alias.ToString());
+                        string lsCallHandlerObjectId = GlobalItems.CurrentConnectionServer.DatabaseFunctions.GetSingleValueFromQuery(lsQuery, false, "", pUserData.configuration.alias);
                         if (!String.IsNullOrEmpty(lsCallHandlerObjectId))
                         {
                            RestoreGreetingStreamsFile(lsCallHandlerObjectId, "Holiday", "1033", HolidayGreetingWavName);
@@ -1388,17 +1388,17 @@ namespace DordaRa
                 }
 
                 // 4--> Checking the Off Hours greeting rule
-                if (!string.IsNullOrEmpty(pUserData.speech.greetings.greeting_night.ToString()))
+                if (!string.IsNullOrEmpty(pUserData.speech.greetings.greeting_night))
                 {
                     Cisco.Utility.Logger.Log("    Restoring off hours greeting rule");
 
-                    RestoreGreetingStreams(pUserData.speech.greetings.greeting_night.ToString(), out OffHoursGreetingWavName);
+                    RestoreGreetingStreams(pUserData.speech.greetings.greeting_night, out OffHoursGreetingWavName);
 
                     if (!string.IsNullOrEmpty(OffHoursGreetingWavName))
                     {
                         // 2---> Fetch the call handler data for off hours greeting
                         string lsQuery = "Select callhandlerobjectid from vw_subscriberbasic where alias=?";
-                        string lsCallHandlerObjectId = GlobalItems.CurrentConnectionServer.DatabaseFunctions.GetSingleValueFromQuery(lsQuery, false, "", pUserData.configuration.alias.ToString());
+                        string lsCallHandlerObjectId = GlobalItems.CurrentConnectionServer.DatabaseFunctions.GetSingleValueFromQuery(lsQuery, false, "", pUserData.configuration.alias);
                         if (!String.IsNullOrEmpty(lsCallHandlerObjectId))
                         {
                             RestoreGreetingStreamsFile(lsCallHandlerObjectId, "Off Hours", "1033", OffHoursGreetingWavName);
@@ -1510,7 +1510,7 @@ namespace DordaRa
                         if ((row.Length < 1))
                         {
                             // wav has not been restored, Search the wav file in the Message Wav folder
-                            string[] itemFiles = Directory.GetFiles(Page1_MainForm.Default.textXMLRootFolder.Text.ToString(), pGreetingName, SearchOption.AllDirectories);
+                            string[] itemFiles = Directory.GetFiles(Page1_MainForm.Default.textXMLRootFolder.Text, pGreetingName, SearchOption.AllDirectories);
                             if (itemFiles.Length == 1)
                             {
                                 // found the wav file, now upload the file into CUC and return the wav file name of CUC to caller method
@@ -1529,7 +1529,7 @@ namespace DordaRa
                     else
                     {
                         // Not restored previously, restore now
-                        string[] itemFiles = Directory.GetFiles(Page1_MainForm.Default.textXMLRootFolder.Text.ToString(), pGreetingName, SearchOption.AllDirectories);
+                        string[] itemFiles = Directory.GetFiles(Page1_MainForm.Default.textXMLRootFolder.Text, pGreetingName, SearchOption.AllDirectories);
 
                         // On the first lookup the cache is empty. From then on every successful
                         // upload adds a row, and later lookups take the branch above.
@@ -1541,7 +1541,7 @@ namespace DordaRa
                         else
                         {
                             // wav file not found
-                            Logger.Log("    (error) Unable to file wav file: " + pGreetingName + " in folder: " + Page1_MainForm.Default.textXMLRootFolder.Text.ToString());
+                            Logger.Log("    (error) Unable to file wav file: " + pGreetingName + " in folder: " + Page1_MainForm.Default.textXMLRootFolder.Text);
                         }
                     }
                 }
