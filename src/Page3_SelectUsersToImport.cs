@@ -270,31 +270,29 @@ namespace DordaRa
                     oColumn.SetOrdinal(0);
                 }
                 DataValidation();
+                // The worker task does not own the grid or labels, so binding and label
+                // updates are posted to the UI thread, which runs them while Reload pumps
+                // messages, and EndInvoke waits for them. Under Mono, Load runs before the
+                // form records its thread, so InvokeRequired is false here and Invoke would
+                // run the block on this worker thread.
+                this.EndInvoke(this.BeginInvoke((MethodInvoker)delegate
                 {
-                    // The worker task does not own the grid or labels, so binding and label
-                    // updates are posted to the UI thread, which runs them while Reload pumps
-                    // messages, and EndInvoke waits for them. Under Mono, Load runs before the
-                    // form records its thread, so InvokeRequired is false here and Invoke would
-                    // run the block on this worker thread.
-                    this.EndInvoke(this.BeginInvoke((MethodInvoker)delegate
-                    {
-                        dtUersFromXMLFiles.DefaultView.Sort = "Alias ASC";
-                        dataGridUsersFromXMLFiles.DataSource = dtUersFromXMLFiles.DefaultView.Table;
-                        UpdateUsersInGrid();
-                        lblRowsInGrid.Text = "Rows in grid: " + dataGridUsersFromXMLFiles.Rows.Count;
+                    dtUersFromXMLFiles.DefaultView.Sort = "Alias ASC";
+                    dataGridUsersFromXMLFiles.DataSource = dtUersFromXMLFiles.DefaultView.Table;
+                    UpdateUsersInGrid();
+                    lblRowsInGrid.Text = "Rows in grid: " + dataGridUsersFromXMLFiles.Rows.Count;
 
-                        if (dtUersFromXMLFiles.Select("Status = 'Conflict'").Length > 0)
-                        {
-                            labelmessage.Visible = true;
-                            pictureBox1.Visible = true;
-                        }
-                        else
-                        {
-                            labelmessage.Visible = false;
-                            pictureBox1.Visible = false;
-                        }
-                    }));
-                }
+                    if (dtUersFromXMLFiles.Select("Status = 'Conflict'").Length > 0)
+                    {
+                        labelmessage.Visible = true;
+                        pictureBox1.Visible = true;
+                    }
+                    else
+                    {
+                        labelmessage.Visible = false;
+                        pictureBox1.Visible = false;
+                    }
+                }));
             }
             catch (Exception oException)
             {

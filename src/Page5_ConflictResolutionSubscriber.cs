@@ -206,24 +206,22 @@ namespace DordaRa
 					if (string.IsNullOrEmpty(strFoundUserTemplate) == true)
 					{
 						// not found on current server, so use the user chosen template
+						// This method runs on a worker task, so the fallback query is
+						// posted to the UI thread. The captured locals are written inside the
+						// delegate, and EndInvoke returns only after it has run. (Under Mono,
+						// Load runs before the form records its thread, so InvokeRequired is
+						// false here.)
+						EndInvoke(BeginInvoke(new MethodInvoker(() =>
 						{
-							// This method runs on a worker task, so the fallback query is
-							// posted to the UI thread. The captured locals are written inside the
-							// delegate, and EndInvoke returns only after it has run. (Under Mono,
-							// Load runs before the form records its thread, so InvokeRequired is
-							// false here.)
-							EndInvoke(BeginInvoke(new MethodInvoker(() =>
-							{
-								strTemplateQuery = "SELECT alias FROM vw_SubscriberTemplate WHERE objectid=?";
-                                strUserTemplateValue = GlobalItems.CurrentConnectionServer.DatabaseFunctions.GetSingleValueFromQuery
-									(strTemplateQuery, true, "", pUserTemplate.Trim());
-							})));
-							// This text must match the literal compared in
-							// dataGridUsersToImport_CellFormatting character for character,
-							// spelling included, or every row is coloured as if it used the
-							// backed-up template.
-							userTemplateStatus = "ConnectionUserTempalte";
-						}
+							strTemplateQuery = "SELECT alias FROM vw_SubscriberTemplate WHERE objectid=?";
+							strUserTemplateValue = GlobalItems.CurrentConnectionServer.DatabaseFunctions.GetSingleValueFromQuery
+								(strTemplateQuery, true, "", pUserTemplate.Trim());
+						})));
+						// This text must match the literal compared in
+						// dataGridUsersToImport_CellFormatting character for character,
+						// spelling included, or every row is coloured as if it used the
+						// backed-up template.
+						userTemplateStatus = "ConnectionUserTempalte";
 					}
 					else
 					{
